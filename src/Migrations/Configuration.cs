@@ -14,6 +14,7 @@ namespace eadviva.Migrations
             // Must stay equal to the context's full type name, or existing migration history is
             // not matched.
             ContextKey = "eadviva.Models.MyDb";
+            SetSqlGenerator("System.Data.SQLite", new SQLiteMigrationSqlGenerator());
         }
 
         protected override void Seed(eadviva.Models.MyDb context)

@@ -1,0 +1,1 @@
+<%@ Application Inherits="eadviva.MvcApplication" Language="C#" %>
