@@ -1,1 +1,1 @@
-<%@ Application Inherits="eadviva.MvcApplication" Language="C#" %>
+<%@ Application Inherits="eadviva.MvcApplication" %>
