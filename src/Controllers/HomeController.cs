@@ -49,7 +49,7 @@ namespace eadviva.Controllers
             }
             catch
             {
-
+                ModelState.AddModelError("", "The user could not be added.");
             }
             return View();
         }
@@ -94,7 +94,7 @@ else
             }
             catch
             {
-                
+                TempData["loginM"] = "Login failed try again";
             }
             return View();
         }
